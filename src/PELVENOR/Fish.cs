@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;
-using static PELVENOR.FishTrack;
+using PELVENOR.FishTrack;
 
 namespace PELVENOR
 {
