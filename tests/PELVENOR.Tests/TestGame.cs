@@ -71,11 +71,7 @@ namespace PELVENOR.Tests
         public void Click(IState screen, int x, int y) => Frame(screen, Mouse(x, y, ButtonState.Pressed), Mouse(x, y));
         public void RightClick(IState screen, int x, int y) => Frame(screen, Mouse(x, y, right: ButtonState.Pressed), Mouse(x, y));
 
-        public void Wait(IState screen, int frames = 1)
-        {
-            for (int i = 0; i < frames; i++)
-                Frame(screen, Mouse(420, 0), Mouse(420, 0));
-        }
+        public void Wait(IState screen) => Frame(screen, Mouse(420, 0), Mouse(420, 0));
 
         public void StartRound() => Click(Screen<StartMenu>(), 150, 400);
 
