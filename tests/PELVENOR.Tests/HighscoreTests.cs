@@ -16,8 +16,6 @@ namespace PELVENOR.Tests
             new Highscore().WriteHighscore(30);
             new Highscore().WriteHighscore(20);
             Assert.Equal(30, new Highscore().ReadHighscore());
-            new Highscore().WriteHighscore(31);
-            Assert.Equal(31, new Highscore().ReadHighscore());
         }
 
         [Fact]

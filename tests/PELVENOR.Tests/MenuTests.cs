@@ -25,7 +25,7 @@ namespace PELVENOR.Tests
         }
 
         [Fact]
-        public void StartMenu_ButtonsOpenTheirScreensSwitchTheSoundAndExit()
+        public void StartMenu_NewGameSoundAndExit()
         {
             var menu = play.Screen<StartMenu>();
             var mute = TestGame.Field<Button>(menu, "mute");
@@ -35,15 +35,6 @@ namespace PELVENOR.Tests
             play.Click(menu, 20, 20);
             Assert.Equal(1, game.ingame.soundVolume);
             Assert.Equal("Sound off", mute.Text);
-
-            play.Click(menu, 450, 520);
-            Assert.Equal(Game1.GameState.ControlsMenu, Game1.state);
-            Assert.True(play.Screen<ControlsMenu>().loaded);
-            Game1.state = Game1.GameState.StartMenu;
-            play.Click(menu, 150, 650);
-            Assert.Equal(Game1.GameState.Credits, Game1.state);
-            Assert.True(play.Screen<Credits>().loaded);
-            Game1.state = Game1.GameState.StartMenu;
 
             game.score = 9;
             game.highestCombo = 4;
@@ -61,13 +52,15 @@ namespace PELVENOR.Tests
         }
 
         [Fact]
-        public void ControlsAndCredits_BackReturnsToTheStartMenu()
+        public void ControlsAndCredits_OpenFromTheMenuAndBackReturns()
         {
             var menu = play.Screen<StartMenu>();
             play.Click(menu, 450, 520);
+            Assert.Equal(Game1.GameState.ControlsMenu, Game1.state);
             play.Click(play.Screen<ControlsMenu>(), 300, 800);
             Assert.Equal(Game1.GameState.StartMenu, Game1.state);
             play.Click(menu, 150, 650);
+            Assert.Equal(Game1.GameState.Credits, Game1.state);
             play.Click(play.Screen<Credits>(), 300, 800);
             Assert.Equal(Game1.GameState.StartMenu, Game1.state);
         }
