@@ -66,7 +66,6 @@ namespace PELVENOR.GameState
         }
         public void Draw(SpriteBatch sprite)
         {
-            int Highscore = highscore.ReadHighscore();
             game.GraphicsDevice.Clear(Color.CornflowerBlue);
 
          
@@ -74,7 +73,7 @@ namespace PELVENOR.GameState
             sprite.Draw(sign, new Vector2(10, 50), Color.White);
             sprite.DrawString(m_arial, "Your score: "+game.score.ToString(), new Vector2(290, 250), Color.White);
             sprite.DrawString(m_arial, "Max combo: " + game.highestCombo.ToString(), new Vector2(280, 350), Color.White);
-            sprite.DrawString(m_arial, "All time Highscore: "+Highscore.ToString(), new Vector2(200, 500), Color.White);
+            sprite.DrawString(m_arial, "All time Highscore: "+highscore.ReadHighscore().ToString(), new Vector2(200, 500), Color.White);
 
             foreach (var button in buttons)
             {

@@ -96,9 +96,7 @@ namespace PELVENOR.GameState
         {
             character.Update(deltaTime, fishOnScreen, bullets,currentMouseState);
 
-            Vector2 characterVector = new Vector2(character.position.X, character.position.Y);
-          
-            shotgun.Update(deltaTime, characterVector,currentMouseState,previousMouseState, fishOnScreen, bullets,soundVolume);
+            shotgun.Update(deltaTime, character.position,currentMouseState,previousMouseState, fishOnScreen, bullets,soundVolume);
             if (shotgun.currentammunition <= 0 && bullets.Count <= 0)
             {
                 if (Keyboard.GetState().IsKeyDown(Keys.Space))
