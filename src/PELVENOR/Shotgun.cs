@@ -124,13 +124,13 @@ namespace PELVENOR
                 _spriteBatch.Draw(texture, position, null, Color.White, rotation, origin, 0.2f, SpriteEffects.FlipHorizontally, 0);
             }
             //check for displaying messages
-            if (3 - game.shotTimer.Elapsed.Seconds > 0)
+            if (comboTime - game.shotTimer.Elapsed.Seconds > 0)
             {
                 if (currentammunition != magazineSize)
                 {
                     if (comboScore != 0)
                     {
-                        _spriteBatch.DrawString(m_arial, "resets in: " + (3 - (game.shotTimer.Elapsed.Seconds)).ToString() + " Seconds", new Vector2(220, 68), Color.Black, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
+                        _spriteBatch.DrawString(m_arial, "resets in: " + (comboTime - (game.shotTimer.Elapsed.Seconds)).ToString() + " Seconds", new Vector2(220, 68), Color.Black, 0, Vector2.Zero, 0.5f, SpriteEffects.None, 0);
                     }
                 }
             }

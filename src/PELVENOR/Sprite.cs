@@ -142,7 +142,7 @@ namespace PELVENOR
 
 
                 newfish.rect = new Rectangle((int)(newfish.position.X + 70), (int)(newfish.position.Y + 70), 120, 50);
-                newfish.sourceRect = new Rectangle(0, 0, (int)newfish.TextureWidth / 4, (int)newfish.TextureHeight / 3);
+                newfish.sourceRect = new Rectangle(0, 0, (int)newfish.TextureWidth / newfish.frameCount, (int)newfish.TextureHeight / 3);
                 newfish.spawnPoint = fishDirection;
                 newfish.Speed += rnd.Next(-100, 100);
                 newfish.animationSpeed = (newfish.Speed / 50 + 1);
