@@ -22,7 +22,7 @@ namespace PELVENOR
 
         public Fish fish;
         public Shotgun shotgun;
-        public FishTracks FishTrack = new FishTracks();
+        public FishTracks fishTracks = new FishTracks();
         public Game1 game;
 
         public Random rnd = new Random();
@@ -178,12 +178,12 @@ namespace PELVENOR
         }
         public FishTrack.Track PickFreeTrack()
         {
-            int Track = rnd.Next(0, FishTrack.GetTracks().Count);
-            List<FishTrack.Track> tracks = FishTrack.GetTracks();
+            int trackIndex = rnd.Next(0, fishTracks.GetTracks().Count);
+            List<FishTrack.Track> tracks = fishTracks.GetTracks();
             {
-               if(tracks[Track].occupied == false)
+               if(tracks[trackIndex].occupied == false)
                 {
-                    return tracks[Track];
+                    return tracks[trackIndex];
                 }
             }
             return null;
@@ -193,7 +193,7 @@ namespace PELVENOR
         public FishTrack.Track PickFreeTrack2()
         {
             {
-                foreach (var track in FishTrack.GetTracks())
+                foreach (var track in fishTracks.GetTracks())
                 {
                     if (track.occupied == false)
                     {
